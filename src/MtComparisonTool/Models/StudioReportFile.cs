@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace MtComparisonTool.Models
 {
     public class StudioReportFile
@@ -5,5 +7,9 @@ namespace MtComparisonTool.Models
         public string FileName { get; set; }
 
         public string FilePath { get; set; }
+
+        public string TargetLanguageCode { get; set; }
+
+        public List<int> SegmentIds { get; set; }
     }
 }
