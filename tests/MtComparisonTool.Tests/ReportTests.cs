@@ -77,6 +77,22 @@ namespace MtComparisonTool.Tests
             }
         }
 
+        [Fact]
+        public async Task ReportFailsWhenLanguageCloudRefusesTheSession()
+        {
+            StandIns.StartServer();
+            var lcEngine = new TranslationEngine
+            {
+                EngineName = "Generic en-de",
+                LanguagePair = new LanguagePair { TargetCulture = "de-DE" }
+            };
+            var reportProvider = new ReportProvider(new TranslationService(null, "en-US"), new ResultsOnly());
+            reportProvider.SetupReportProvider(new List<TranslationProviderModel> { new TranslationProviderModel { Engine = lcEngine } },
+                new List<MtProjectFile> { SampleFile });
+
+            await Assert.ThrowsAsync<InvalidOperationException>(() => reportProvider.ProvideReport(null, new Settings()));
+        }
+
         [Theory]
         [InlineData("{}", "1 7")]
         [InlineData("{IncludeLockedSegments:true}", "1 2 7")]
