@@ -119,15 +119,21 @@ namespace MtComparisonTool.Tests
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
             var engine = new EngineMappingDetails { EngineName = "TP", SourceLanguageCode = "en-US", TargetLanguageCode = "de-DE" };
+            var austrianEngine = new EngineMappingDetails { EngineName = "TP", SourceLanguageCode = "en-US", TargetLanguageCode = "de-AT" };
+            var segment = new CustomSegment { SegmentId = "1", SourceText = "Quit", Translation = "Beenden", EngineName = "TP" };
 
             new ExcelReportProvider().GenerateReport(new List<TranslationResult>
             {
-                new TranslationResult { FileName = "sample.sdlxliff de-DE", Engine = engine, TranslatedSegments = new List<CustomSegment>() }
+                new TranslationResult { FileName = "sample.sdlxliff", Engine = engine, TranslatedSegments = new List<CustomSegment>() },
+                new TranslationResult { FileName = "sample.sdlxliff", Engine = austrianEngine, TranslatedSegments = new List<CustomSegment> { segment } },
+                new TranslationResult { FileName = "old sample.sdlxliff", Engine = engine, TranslatedSegments = new List<CustomSegment> { segment } }
             }, path);
 
+            // each regional variant keeps to its own sheet, and each file to its own table
             using (var package = new ExcelPackage(new FileInfo(path)))
             {
                 Assert.Equal("No translation results", package.Workbook.Worksheets["en-US -> de-DE"].Cells[7, 1].Text);
+                Assert.Equal("Beenden", package.Workbook.Worksheets["en-US -> de-AT"].Cells[7, 3].Text);
             }
         }
 

@@ -48,9 +48,9 @@ namespace MtComparisonTool.Providers
                     {
                         AddFileName(xlPackage, worksheet, file);
                         List<TranslationResult> reportDetails = translationResults.Where(r =>
-                                r.Engine.TargetLanguageCode.Substring(0, 2).Equals(
-                                    engine.TargetLanguageCode.Substring(0, 2),
-                                    StringComparison.OrdinalIgnoreCase) && r.FileName.Contains(file))
+                                r.Engine.TargetLanguageCode.Equals(
+                                    engine.TargetLanguageCode,
+                                    StringComparison.OrdinalIgnoreCase) && r.FileName.Equals(file))
                             .ToList();
                         engineNames = GetDistinctEnginesNames(reportDetails);
                         AddTableHeader(xlPackage, worksheet, engineNames);

@@ -56,7 +56,7 @@ namespace MtComparisonTool.Providers
 
             if (providerName == "mtenhancedprovider")
             {
-                string providerNameNetwork = _translationModels?[0]?.ModelName;
+                string providerNameNetwork = _translationModels?.FirstOrDefault()?.ModelName;
 
                 if (providerNameNetwork == null)
                 {
