@@ -221,9 +221,9 @@ namespace MtComparisonTool.Providers
 
             // get all CustomSegments
             List<CustomSegment> translatedSegments = new List<CustomSegment>();
-            foreach (var customSegment in reportDetails)
+            foreach (var reportDetail in reportDetails)
             {
-                translatedSegments.AddRange(customSegment.TranslatedSegments);
+                translatedSegments.AddRange(reportDetail.TranslatedSegments);
             }
 
             if (translatedSegments.Count > 0)
@@ -257,18 +257,18 @@ namespace MtComparisonTool.Providers
             }
             else
             {
-                int nextFreeRow1 = worksheet.Dimension.End.Row + 1;
-                worksheet.Cells[nextFreeRow1, 1].Value = "No translation results";
+                int nextFreeRow = worksheet.Dimension.End.Row + 1;
+                worksheet.Cells[nextFreeRow, 1].Value = "No translation results";
             }
 
             excelPackage.Save();
         }
 
         private void AddSetSegmentIdAndSource(ExcelPackage excelPackage, ExcelWorksheet worksheet,
-            List<CustomSegment> reportDetails)
+            List<CustomSegment> segments)
         {
             int nextRow = worksheet.Dimension.End.Row;
-            foreach (var customSegment in reportDetails)
+            foreach (var customSegment in segments)
             {
                 nextRow++;
                 worksheet.Cells[nextRow, 1].Value = customSegment.SegmentId;

@@ -93,9 +93,8 @@ namespace MtComparisonTool.Providers
                 List<StudioReportFile> studioReportFiles = await ExtractDataFromProjects(_projectFiles, settings).ConfigureAwait(false);
 
                 // extract source segments from project files, get translation results and set TranslationResult
-                List<TranslationResult> tm = _translationService.GetTranslationResultsFromTp(studioReportFiles
-                    ,_translationProviderCollection);
-                reportsDetails.AddRange(tm);
+                reportsDetails.AddRange(_translationService.GetTranslationResultsFromTp(studioReportFiles,
+                    _translationProviderCollection));
             }).ConfigureAwait(false);
 
             return reportsDetails;

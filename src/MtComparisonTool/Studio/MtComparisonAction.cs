@@ -64,7 +64,7 @@ namespace MtComparisonTool.Studio
             if (enginesResponse.IsSuccessful)
             {
 
-                var ennginesCollection =
+                var enginesCollection =
                     new ObservableCollection<TranslationEngine>();
 
                 var projectController = _helperMethods.GetProjectController();
@@ -102,16 +102,16 @@ namespace MtComparisonTool.Studio
                     };
 
                     engineModel.TargetLanguageFlagUri = languageFlags.GetImageStudioCodeByLanguageCode(engineModel.LanguagePair.TargetCulture);
-                    ennginesCollection.Add(engineModel);
+                    enginesCollection.Add(engineModel);
                 }
 
-                var distinctEnginesTargetLanguges = ennginesCollection.GroupBy(e => e.LanguagePair.TargetCulture.Substring(0, 2)).Select(group => group.First()).ToList();
+                var distinctEnginesTargetLanguages = enginesCollection.GroupBy(e => e.LanguagePair.TargetCulture.Substring(0, 2)).Select(group => group.First()).ToList();
 
                 if (translationProviders.Count > 0)
                 {
                     foreach (var translationProviderCascadeEntry in translationProviders)
                     {
-                        ennginesCollection.Insert(0, new TranslationEngine
+                        enginesCollection.Insert(0, new TranslationEngine
                         {
                             EngineName = translationProviderCascadeEntry.MainTranslationProvider.Uri.OriginalString.Split(':')[0],
                             Type = "TP",
@@ -121,7 +121,7 @@ namespace MtComparisonTool.Studio
                     }
                 }
                
-                foreach (var engine in distinctEnginesTargetLanguges)
+                foreach (var engine in distinctEnginesTargetLanguages)
                 {
                     var filesForEngineLanguages = projectFiles.Where(f => f.Language.CultureInfo.Name.Substring(0, 2).Equals(engine.LanguagePair.TargetCulture.Substring(0, 2)));
                     foreach (var projectFile in filesForEngineLanguages)
@@ -145,14 +145,14 @@ namespace MtComparisonTool.Studio
 
                
 
-                var tranlationEnginesViewModel = new TranslationEnginesViewModel(ennginesCollection);
+                var translationEnginesViewModel = new TranslationEnginesViewModel(enginesCollection);
                 var projectFilesViewModel = new SettingsViewModel(mtProjectFiles);
                 var mainWindow = new MainWindow()
                 {
-                    DataContext =  new MainWindowViewModel(tranlationEnginesViewModel, projectFilesViewModel, sessionId)
+                    DataContext =  new MainWindowViewModel(translationEnginesViewModel, projectFilesViewModel, sessionId)
                 };
 
-                tranlationEnginesViewModel.SearchBarViewModel = mainWindow.SearchBar.DataContext as SearchBarViewModel;
+                translationEnginesViewModel.SearchBarViewModel = mainWindow.SearchBar.DataContext as SearchBarViewModel;
                 System.Windows.Forms.Integration.ElementHost.EnableModelessKeyboardInterop(mainWindow);
                 mainWindow.Show();
             }
