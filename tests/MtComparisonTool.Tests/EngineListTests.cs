@@ -19,13 +19,13 @@ namespace MtComparisonTool.Tests
             StandIns.StartServer();
             var translationEngineService = new TranslationEngineService();
 
-            var response = await translationEngineService.GetTranslationEngineService("session");
+            var response = await translationEngineService.GetTranslationEngines("session");
             var engines = JsonConvert.DeserializeObject<TranslationEngineResponse>(response.Content).TranslationEngines;
-            var fitting = new HelperMethods().GetCorespondingEngines(engines, new Language("en-GB"),
+            var fitting = new HelperMethods().GetCorrespondingEngines(engines, new Language("en-GB"),
                 new[] { new Language("de-DE"), new Language("fr-CA") });
 
             Assert.Equal(new[] { "eng-ger-generic", "eng-fra-generic" }, fitting.Select(e => e.Id));
-            Assert.False((await translationEngineService.GetTranslationEngineService(null)).IsSuccessful);
+            Assert.False((await translationEngineService.GetTranslationEngines(null)).IsSuccessful);
         }
 
         [Fact]

@@ -59,7 +59,7 @@ namespace MtComparisonTool.Studio
         {
             var languageFlags = new LanguageFlags();
             var translationEngineService = new TranslationEngineService();
-            var enginesResponse = await translationEngineService.GetTranslationEngineService(sessionId);
+            var enginesResponse = await translationEngineService.GetTranslationEngines(sessionId);
 
             if (enginesResponse.IsSuccessful)
             {
@@ -81,7 +81,7 @@ namespace MtComparisonTool.Studio
                 var responseEnginesList = JsonConvert.DeserializeObject<TranslationEngineResponse>(enginesResponse.Content);
                 var translationProviders = GetProjectEngines(currentProject);
 
-                var engines = _helperMethods.GetCorespondingEngines(responseEnginesList.TranslationEngines, projectSourceLanguage, projectTargetLanguages).ToList();
+                var engines = _helperMethods.GetCorrespondingEngines(responseEnginesList.TranslationEngines, projectSourceLanguage, projectTargetLanguages).ToList();
 
                 foreach (var engine in engines)
                 {

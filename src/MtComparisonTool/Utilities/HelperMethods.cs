@@ -14,7 +14,7 @@ namespace MtComparisonTool.Utilities
         }
 
         // the engines that translate from the project's source language into one of its target languages
-        public IEnumerable<TranslationEngine> GetCorespondingEngines(List<TranslationEngine> engines,
+        public IEnumerable<TranslationEngine> GetCorrespondingEngines(List<TranslationEngine> engines,
             Language projectSourceLanguage, Language[] projectTargetLanguages)
         {
             return engines.Where(e =>
