@@ -28,7 +28,6 @@ namespace MtComparisonTool.Providers
         {
             _translationService = translationService;
             _provider = provider;
-            _translationService = translationService;
             LinkEvents();
         }
 
